@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Tierrai
+{
+    public partial class App : Application
+    {
+    }
+}
