@@ -36,8 +36,7 @@ namespace Tierrai
                 var info = (VersionInfo)row.Item;
                 row.Background = new SolidColorBrush(info.color);
 
-                // A row reused by virtualization can load more than once and gets a further
-                // handler each time, so one double-click can open several windows.
+                row.MouseDoubleClick -= row_MouseLeftButtonDown;
                 row.MouseDoubleClick += new MouseButtonEventHandler(row_MouseLeftButtonDown);
             }
         }
