@@ -210,8 +210,8 @@ namespace Tierrai
                         moveDirection = 0; //  stay
                     }
                 }
-                // May leave the range by one; wrapping happens when drawn.
-                position += moveDirection;
+                // Wraps around the ring, so the position stays in 0..arenaSize-1.
+                position = (position + moveDirection + Definitions.arenaSize) % Definitions.arenaSize;
             }
         }
 
