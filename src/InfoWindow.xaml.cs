@@ -18,7 +18,7 @@ namespace Tierrai
             InitializeComponent();
         }
 
-        public void setTierraiProcess(ObservableCollection<VersionInfo> infos)
+        public void setInfos(ObservableCollection<VersionInfo> infos)
         {
             dataGrid.ItemsSource = infos;
         }
@@ -36,16 +36,15 @@ namespace Tierrai
                 var info = (VersionInfo)row.Item;
                 row.Background = new SolidColorBrush(info.color);
 
-                row.MouseDoubleClick -= row_MouseLeftButtonDown;
-                row.MouseDoubleClick += new MouseButtonEventHandler(row_MouseLeftButtonDown);
+                row.MouseDoubleClick -= row_MouseDoubleClick;
+                row.MouseDoubleClick += row_MouseDoubleClick;
             }
         }
 
         /// <summary>
-        /// Bound to MouseDoubleClick, not to a left-button press; opens one content window per
-        /// double-click.
+        /// Opens one content window per double-click.
         /// </summary>
-        private void row_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void row_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
 
             if (e.Source is DataGridRow)

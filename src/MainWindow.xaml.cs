@@ -52,7 +52,7 @@ namespace Tierrai
             infoWindow = new InfoWindow();
             // The info window receives the process's infos object, so it shows the same data the
             // running simulation uses.
-            infoWindow.setTierraiProcess(tierrai.infos);
+            infoWindow.setInfos(tierrai.infos);
             infoWindow.Owner = this;
             infoWindow.Show();
         }
