@@ -139,24 +139,23 @@ namespace Tierrai
         {
 
             VersionInfo vinfo = null;
-            // The flag is inverted against its name: true means a matching version was found.
-            bool isNew = true;
+            bool found = true;
             infos.Clear();
 
             foreach (Unit unit in units)
             {
                 if (unit is Entity)
                 {
-                    isNew = false;
+                    found = false;
                     foreach (VersionInfo versioninfo in infos)
                     {
                         if (versioninfo.version == unit.version)
                         {
-                            isNew = true;
+                            found = true;
                             vinfo = versioninfo;
                         }
                     }
-                    if (!isNew)
+                    if (!found)
                     {
                         // Takes the unit's live content list, so the info window shows the current
                         // list, not a copy.
