@@ -479,17 +479,15 @@ namespace Tierrai
         }
         private List<Cond_Act> createRandomBlock()
         {
-            List<Cond_Act> q = new List<Cond_Act>();
+            List<Cond_Act> block = new List<Cond_Act>();
             // 0 to 9 conditions followed by one action.
             int nConditions = rand.Next(0, 10);
             for (int i = 0; i < nConditions; i++)
             {
-                Cond_Act act = getRandomCondition();
-                q.Add(act);
+                block.Add(getRandomCondition());
             }
-            Cond_Act actCond = getRandomAction();
-            q.Add(actCond);
-            return q;
+            block.Add(getRandomAction());
+            return block;
         }
 
         /// <returns>Random condition (not action)</returns>
