@@ -59,7 +59,7 @@ namespace Tierrai
         public static Point getDrawPosition(int hpos, int vpos)
         {
             //horizontal position, convert to radians
-            double angle = (0.5 - (double)hpos / (double)Definitions.arenaSize) * 2.0 * Math.PI;
+            double angle = (0.5 - (double)hpos / Definitions.arenaSize) * 2.0 * Math.PI;
 
             // Each stacked unit sits 15% nearer the centre; from depth 7 the factor goes negative
             // and the point crosses to the far side.

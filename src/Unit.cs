@@ -76,12 +76,12 @@ namespace Tierrai
         /// </summary>
         private double getEnergyFactor()
         {
-            return (double)energy / (double)(Definitions.baseMassEnergy);
+            return (double)energy / Definitions.baseMassEnergy;
         }
 
         private double getContentFactor()
         {
-            return (double)getContentSize() / (double)(Definitions.baseMassEnergy);
+            return (double)getContentSize() / Definitions.baseMassEnergy;
         }
 
         public virtual void addContent(Cond_Act instruction, bool finished)
