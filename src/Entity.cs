@@ -50,8 +50,8 @@ namespace Tierrai
                 Cond_Act.Cond_Unit_None, Cond_Act.Act_Move
             };
 
-            // Mass and energy start equal to program length (18), enough for a complete program
-            // but below the clone threshold of 36.
+            // Mass and energy start equal to program length (19), enough for a complete program
+            // but below the clone threshold of 38.
             mass = content.Count;
             energy = content.Count;
             complete = true;
@@ -410,8 +410,8 @@ namespace Tierrai
             }
             else //remove block
             {
-                // With no actions nBlocks is 0, so Next returns 0 and the removal starts at the
-                // end, removing nothing.
+                // With no actions nBlocks is 0, so Next returns 0 and the removal runs from the
+                // first instruction to the end, emptying the program.
                 blockLocation = rand.Next(nBlocks);
                 removeBlock(blockLocation);
             }
